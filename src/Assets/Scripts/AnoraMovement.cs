@@ -329,7 +329,10 @@ public class AnoraMovement : MonoBehaviour
 		}
 		
 		if (!m_isPaused && !m_isDead && !Tutorial.m_disableAllInput)
+		{
 			SwipeControls();
+			KeyboardControls();
+		}
 		else
 			m_swipeIndex = -1;
 		
