@@ -74,6 +74,9 @@ static class Program
 			default:
 				throw new FormatException();
 		}
+
+		// One more frame, to show what the command did
+		Engine.Frame();
 	}
 
 	static float Number(string word)
