@@ -72,10 +72,16 @@ public abstract class GameTest : IDisposable
 		return Player.Put(tag, tag, Body.position.x, Body.position.y, 0.5f, 0.5f, true);
 	}
 
-	// Runs until she dies on a log put in her way
+	// Runs until she dies on a log where she is
 	protected static void Die()
 	{
-		Meet("RockLog");
+		DieAt(Body.position.x, "RockLog");
+	}
+
+	// Runs until she dies on a log with that name put at x, and on till the scoreboard shows
+	protected static void DieAt(float x, string name)
+	{
+		Player.Put("RockLog", name, x, 2.8f, 0.5f, 1f, true);
 		Until(() => AnoraMovement.m_isDead);
 		Player.Wait(0.5f);
 	}

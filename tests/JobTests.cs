@@ -203,9 +203,7 @@ public class JobTests : GameTest
 	{
 		Load(3);
 		Player.Put("Energy Orb", "orb", 3f, 2.8f, 0.3f, 0.3f, true);
-		Player.Put("RockLog", "log", 7f, 2.8f, 0.5f, 1f, true);
-		Until(() => AnoraMovement.m_isDead);
-		Player.Wait(0.5f);
+		DieAt(7f, "log");
 		float distance = PlayerPrefs.GetFloat("distance");
 		string[] expected = { "Distance:", Mathf.Floor(distance) + "m", "New Record!", "Orbs Collected:", "1", "Score:", Mathf.Floor(distance * 1.1f).ToString() };
 		Assert.Equal(expected, Labels);
@@ -223,9 +221,7 @@ public class JobTests : GameTest
 	public void Job15_CumulativeCountsRaiseBadgesShownOnTheScoreboard()
 	{
 		Load(3);
-		Player.Put("RockLog", "64_rock_hos", 3f, 2.8f, 0.5f, 1f, true);
-		Until(() => AnoraMovement.m_isDead);
-		Player.Wait(0.5f);
+		DieAt(3f, "64_rock_hos");
 		Assert.Equal(0, PlayerPrefs.GetInt("rocks achievement"));
 		Player.Tap(1332, 787);
 		Engine.Frame();
@@ -233,8 +229,7 @@ public class JobTests : GameTest
 		Assert.True(Drew("m_rockAchievement0"));
 		Assert.False(Drew("m_yakAchievement0"));
 		Load(3);
-		Player.Put("RockLog", "64_rock_hos", 3f, 2.8f, 0.5f, 1f, true);
-		Until(() => AnoraMovement.m_isDead);
+		DieAt(3f, "64_rock_hos");
 		Assert.Equal(2, PlayerPrefs.GetInt("rocks"));
 	}
 

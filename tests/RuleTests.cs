@@ -108,8 +108,7 @@ public class RuleTests : GameTest
 		Load(3);
 		Player.Put("Yak", "yak", 2f, 3.2f, 0.5f, 1f, true);
 		Player.Put("Energy Orb", "orb", 3f, 2.8f, 0.3f, 0.3f, true);
-		Player.Put("RockLog", "64_rock_hos", 4f, 2.8f, 0.5f, 1f, true);
-		Until(() => AnoraMovement.m_isDead);
+		DieAt(4f, "64_rock_hos");
 		Assert.Equal(1, PlayerPrefs.GetInt("rocks achievement"));
 		Assert.Equal(1, PlayerPrefs.GetInt("yaks achievement"));
 		Assert.Equal(1, PlayerPrefs.GetInt("orbs achievement"));
@@ -130,9 +129,7 @@ public class RuleTests : GameTest
 		Load(3);
 		Player.Put("Energy Orb", "orb", 2f, 2.8f, 0.3f, 0.3f, true);
 		Player.Put("Energy Orb", "orb", 3f, 2.8f, 0.3f, 0.3f, true);
-		Player.Put("RockLog", "log", 4f, 2.8f, 0.5f, 1f, true);
-		Until(() => AnoraMovement.m_isDead);
-		Player.Wait(0.5f);
+		DieAt(4f, "log");
 		float distance = PlayerPrefs.GetFloat("distanceCumulative");
 		string[] expected = { "Distance:", Mathf.Floor(distance) + "m", "Orbs Collected:", "2", "New Record!", "Score:", Mathf.Floor(distance * 1.2f).ToString() };
 		Assert.Equal(expected, Labels);
