@@ -95,6 +95,10 @@ public class JobTests : GameTest
 		Assert.Contains("m_landingSound", Engine.m_sounds);
 		Assert.True(Animated(Anora, "m_justLanded"));
 		Assert.True(Anora.transform.GetChild(0).gameObject.activeInHierarchy);
+		Player.Wait(0.2f);
+		Player.Tap(960, 540);
+		Assert.True(AnoraMovement.m_justJumped);
+		Assert.False(AnoraMovement.m_justFlipped);
 	}
 
 	[Fact]

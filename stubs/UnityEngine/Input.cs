@@ -40,9 +40,10 @@ namespace UnityEngine
 			return Engine.m_keys.Contains(key);
 		}
 
+		// A first touch beginning is also a left button press, as Unity simulates the mouse with touches by default
 		public static bool GetMouseButtonDown(int button)
 		{
-			return Engine.m_mouseButtons.Contains(button);
+			return Engine.m_mouseButtons.Contains(button) || (button == 0 && touchCount > 0 && GetTouch(0).phase == TouchPhase.Began);
 		}
 	}
 }

@@ -497,7 +497,8 @@ public class AnoraMovement : MonoBehaviour
 	{
 		if (!Tutorial.m_disableTapping && m_duckTimer > DUCK_DURATION)
 		{
-			if (Input.GetMouseButtonDown(0) || Input.GetKeyDown(KeyCode.UpArrow) || Input.GetKeyDown(KeyCode.W))
+			// A touch also presses the simulated mouse; SwipeControls reads touches
+			if ((Input.GetMouseButtonDown(0) && Input.touchCount == 0) || Input.GetKeyDown(KeyCode.UpArrow) || Input.GetKeyDown(KeyCode.W))
 			{
                 JumpOrFlip();
 				return;
