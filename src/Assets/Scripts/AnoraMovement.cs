@@ -1090,14 +1090,10 @@ public class AnoraMovement : MonoBehaviour
 	public static Rect ResizeGUI(Rect rect)
 	{	
         scaleFont = Screen.height / 1080.0f;
-		float FilScaleX = (float)rect.width / 1920;
-		float x = FilScaleX * Screen.width;
-		float FilScaleY = rect.height /1080;
-		float y= FilScaleY * Screen.height;
-		float a1 = (float)rect.x / 1920f;
-		float xx= a1 * Screen.width;
-		float a2 = (float)rect.y / 1080f;
-		float yy= a2 * Screen.height; 
-		return new Rect(xx, yy, x, y);
+		float width = rect.width / 1920 * Screen.width;
+		float height = rect.height / 1080 * Screen.height;
+		float x = rect.x / 1920f * Screen.width;
+		float y = rect.y / 1080f * Screen.height;
+		return new Rect(x, y, width, height);
 	}
 }
