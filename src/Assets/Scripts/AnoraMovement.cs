@@ -585,8 +585,8 @@ public class AnoraMovement : MonoBehaviour
 		// Collision with garland
 		if (m_garlandGlidingAlong != null && !m_garlandGlidingAlong.collider2D.isTrigger)
 		{
-			if (rigidbody2D.collider2D.bounds.min.x > m_garlandGlidingAlong.collider2D.bounds.min.x - JUMP_LENIENCY_TIME &&
-			    rigidbody2D.collider2D.bounds.max.x < m_garlandGlidingAlong.collider2D.bounds.max.x + JUMP_LENIENCY_TIME)
+			if (rigidbody2D.collider2D.bounds.min.x > m_garlandGlidingAlong.collider2D.bounds.min.x - 0.2f &&
+			    rigidbody2D.collider2D.bounds.max.x < m_garlandGlidingAlong.collider2D.bounds.max.x + 0.2f)
 			{
 				rigidbody2D.velocity = new Vector2(rigidbody2D.velocity.x, -FALL_FROM_GARLAND_SPEED);
 				
@@ -722,7 +722,7 @@ public class AnoraMovement : MonoBehaviour
 				{
 					m_snowParticles.SetActive(true);
 					
-	                AudioSource.PlayClipAtPoint(m_landingSound, transform.position + new Vector3(CameraMovement.X_CAM_DISTANCE, 0, CameraMovement.Z_CAM_DISTANCE), JUMP_LENIENCY_TIME);
+	                AudioSource.PlayClipAtPoint(m_landingSound, transform.position + new Vector3(CameraMovement.X_CAM_DISTANCE, 0, CameraMovement.Z_CAM_DISTANCE), 0.2f);
 				}
 			}
 			else if (m_justLeftGarland && collision.gameObject.tag == "World")
@@ -732,7 +732,7 @@ public class AnoraMovement : MonoBehaviour
 				
 				m_snowParticles.SetActive(true);
 				
-                AudioSource.PlayClipAtPoint(m_landingSound, transform.position + new Vector3(CameraMovement.X_CAM_DISTANCE, 0, CameraMovement.Z_CAM_DISTANCE), JUMP_LENIENCY_TIME);
+                AudioSource.PlayClipAtPoint(m_landingSound, transform.position + new Vector3(CameraMovement.X_CAM_DISTANCE, 0, CameraMovement.Z_CAM_DISTANCE), 0.2f);
 				
 				m_justLeftGarland = false;
 			}
@@ -895,12 +895,12 @@ public class AnoraMovement : MonoBehaviour
 			if (other.transform.localScale.x > 0)
 			{
 				// Fly up
-				other.rigidbody2D.velocity = new Vector2(Random.Range(MIN_MOVE_SPEED, JUMP_SPEED), Random.Range(1.0f, 2.25f));
+				other.rigidbody2D.velocity = new Vector2(Random.Range(2.0f, 4.5f), Random.Range(1.0f, 2.25f));
 			}
 			else
 			{
 				// Fly up backward
-				other.rigidbody2D.velocity = new Vector2(-Random.Range(0.5f, FLIP_SPEED), Random.Range(FALL_FROM_GARLAND_SPEED, 2.75f));
+				other.rigidbody2D.velocity = new Vector2(-Random.Range(0.5f, 2.5f), Random.Range(1.5f, 2.75f));
 			}
 
 			other.GetComponent<Animator>().SetBool("m_isFlying", true);

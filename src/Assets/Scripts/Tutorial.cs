@@ -63,7 +63,7 @@ public class Tutorial : MonoBehaviour
                 Time.fixedDeltaTime -= 0.00103f;
             }
 
-            if ((m_endTypes[m_tutorialNumber] == "Jump" && AnoraMovement.m_justJumped) || (m_endTypes[m_tutorialNumber] == "Flip" && AnoraMovement.m_justFlipped) || (m_endTypes[m_tutorialNumber] == "Duck" && AnoraMovement.m_duckTimer < 1f))
+            if ((m_endTypes[m_tutorialNumber] == "Jump" && AnoraMovement.m_justJumped) || (m_endTypes[m_tutorialNumber] == "Flip" && AnoraMovement.m_justFlipped) || (m_endTypes[m_tutorialNumber] == "Duck" && AnoraMovement.m_duckTimer < AnoraMovement.DUCK_DURATION))
             {
                 EndTutorial();
             }
