@@ -389,7 +389,7 @@ public class LevelGeneration : MonoBehaviour
 
 
             GameObject newlySpawnedLevelBlock = Instantiate(m_levelTypeIterator.Current[randIndex],
-                (Vector3)m_nextSegmentPosition, other.transform.parent.transform.rotation) as GameObject;
+                m_nextSegmentPosition, other.transform.parent.rotation) as GameObject;
 
 
 			m_nextLevelSegmentNumber++;

@@ -26,7 +26,7 @@ public class ParallaxBackground : MonoBehaviour
         ParallaxLayer parallaxLayer = transform.GetChild(0).GetComponent<ParallaxLayer>();
         if (parallaxLayer != null)
         {
-            parallaxLayer.name = "Parallax" + 0;
+            parallaxLayer.name = "Parallax0";
             parallaxLayers0.Add(parallaxLayer);
         }
 
@@ -34,14 +34,14 @@ public class ParallaxBackground : MonoBehaviour
         ParallaxLayer parallaxLayer1 = transform.GetChild(1).GetComponent<ParallaxLayer>();
         if (parallaxLayer1 != null)
         {
-            parallaxLayer1.name = "Parallax" + 1;
+            parallaxLayer1.name = "Parallax1";
             parallaxLayers1.Add(parallaxLayer1);
         }
 
         ParallaxLayer parallaxLayer2 = transform.GetChild(2).GetComponent<ParallaxLayer>();
         if (parallaxLayer2 != null)
         {
-            parallaxLayer2.name = "Parallax" + 2;
+            parallaxLayer2.name = "Parallax2";
             parallaxLayers2.Add(parallaxLayer2);
         }
     }

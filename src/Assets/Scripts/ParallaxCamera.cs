@@ -16,11 +16,9 @@ public class ParallaxCamera : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Vector3 currentPos;
-        // if any function in the delegate (e.g. any function subscribing to this delegate)...
-        currentPos = transform.position;
-        if (currentPos.x != oldPosition)
+        if (transform.position.x != oldPosition)
         {
+            // if any function in the delegate (e.g. any function subscribing to this delegate)...
             if (onCameraTranslate != null)
             {
                 float delta = oldPosition - transform.position.x;

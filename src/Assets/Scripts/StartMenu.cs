@@ -17,7 +17,7 @@ public class StartMenu : MonoBehaviour
 
     void Start()
     {
-        Tutorial.m_tutorialIsEnabled = (PlayerPrefs.GetInt("tutorial", 1) == 1) ? true : false;
+        Tutorial.m_tutorialIsEnabled = PlayerPrefs.GetInt("tutorial", 1) == 1;
     }
 
     void Update()

@@ -28,7 +28,7 @@ public class Tutorial : MonoBehaviour
         m_disableDucking = false;
         m_disableJumping = false;
 
-        m_tutorialIsEnabled = (PlayerPrefs.GetInt("tutorial", 1) == 1) ? true : false;
+        m_tutorialIsEnabled = PlayerPrefs.GetInt("tutorial", 1) == 1;
     }
 
     void OnGUI()

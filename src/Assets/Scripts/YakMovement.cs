@@ -80,7 +80,7 @@ public class YakMovement : MonoBehaviour {
 
         if (transform.childCount != 0 && transform.GetChild(0).childCount != 0)
         {
-            foreach (EdgeCollider2D e in (transform.GetChild(0).GetChild(0)).GetComponents<EdgeCollider2D>())
+            foreach (EdgeCollider2D e in transform.GetChild(0).GetChild(0).GetComponents<EdgeCollider2D>())
             {
                 newPoints = new List<Vector2>();
 
