@@ -1,4 +1,4 @@
-// One test for each job in the game, numbered as the jobs are.
+// One test for each job in the game, in the order the game meets them.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -6,7 +6,7 @@ using Xunit;
 public class JobTests : GameTest
 {
 	[Fact]
-	public void Job01_SplashScreensPassOnAfterTheirTimeOrATap()
+	public void SplashScreensPassOnAfterTheirTimeOrATap()
 	{
 		Load(0);
 		Assert.True(Drew("imageToDisplay"));
@@ -19,7 +19,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job02_ATapOnTheMenuStartsTheGameButNotInItsCorners()
+	public void ATapOnTheMenuStartsTheGameButNotInItsCorners()
 	{
 		Load(2);
 		Player.Tap(100, 100);
@@ -30,7 +30,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job03_TheToggleTurnsTheTutorialOffForTheGame()
+	public void TheToggleTurnsTheTutorialOffForTheGame()
 	{
 		Load(2);
 		Player.Tap(1765, 985);
@@ -44,7 +44,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job04_TheCreditsButtonShowsTheCreditsAndATapReturns()
+	public void TheCreditsButtonShowsTheCreditsAndATapReturns()
 	{
 		Load(2);
 		Player.Tap(1583, 1000);
@@ -54,7 +54,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job05_TheBadgesButtonShowsTheBadgesUntilTheNextTap()
+	public void TheBadgesButtonShowsTheBadgesUntilTheNextTap()
 	{
 		Load(2);
 		Player.Tap(1425, 1000);
@@ -66,7 +66,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job06_AnoraRunsOnTheGroundTurnsToItAndTheCameraFollows()
+	public void AnoraRunsOnTheGroundTurnsToItAndTheCameraFollows()
 	{
 		Load(3);
 		Body.rotation = 30f;
@@ -79,7 +79,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job07_ASwipeUpOrTapJumpsASecondFlipsAThirdDoesNothing()
+	public void ASwipeUpOrTapJumpsASecondFlipsAThirdDoesNothing()
 	{
 		Load(3);
 		Player.Wait(0.5f);
@@ -102,7 +102,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job08_ASwipeDownDucksForASecondButNotShortOrInAJump()
+	public void ASwipeDownDucksForASecondButNotShortOrInAJump()
 	{
 		Load(3);
 		Player.Wait(0.5f);
@@ -119,7 +119,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_KeysAndMouseButtonsJumpFlipAndDuck()
+	public void KeysAndMouseButtonsJumpFlipAndDuck()
 	{
 		Load(3);
 		Player.Wait(0.5f);
@@ -141,7 +141,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job10_AGarlandCarriesHerOverAPitUntilSheDucks()
+	public void AGarlandCarriesHerOverAPitUntilSheDucks()
 	{
 		Load(3);
 		GameObject garland = Player.Put("Garland", "garland", 13f, 2.95f, 8f, 0.1f, true);
@@ -155,7 +155,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job11_AnOrbIsCountedPlaysItsSoundAndGoes()
+	public void AnOrbIsCountedPlaysItsSoundAndGoes()
 	{
 		Load(3);
 		GameObject orb = Player.Put("Energy Orb", "orb", 3f, 2.8f, 0.3f, 0.3f, true);
@@ -170,7 +170,7 @@ public class JobTests : GameTest
 	[InlineData("Pit Trigger", true, null)]
 	[InlineData("Rock", false, "m_isDeadSplat")]
 	[InlineData("Yak", false, "m_isDeadSplat")]
-	public void Job12_ObstaclesKillHerAndTheScoreboardFollows(string tag, bool trigger, string animation)
+	public void ObstaclesKillHerAndTheScoreboardFollows(string tag, bool trigger, string animation)
 	{
 		Load(3);
 		GameObject obstacle = Player.Put(tag, "obstacle", 3f, 2.8f, 0.5f, 1f, trigger);
@@ -188,7 +188,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job13_YaksJumpedAreCountedBirdsFlyOffTowersSound()
+	public void YaksJumpedAreCountedBirdsFlyOffTowersSound()
 	{
 		Load(3);
 		Player.Put("Yak", "yak", 2f, 3.2f, 0.5f, 1f, true);
@@ -203,7 +203,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job14_TheScoreboardShowsTheRunSavesRecordsAndLeadsOn()
+	public void TheScoreboardShowsTheRunSavesRecordsAndLeadsOn()
 	{
 		Load(3);
 		Player.Put("Energy Orb", "orb", 3f, 2.8f, 0.3f, 0.3f, true);
@@ -222,7 +222,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job15_CumulativeCountsRaiseBadgesShownOnTheScoreboard()
+	public void CumulativeCountsRaiseBadgesShownOnTheScoreboard()
 	{
 		Load(3);
 		DieAt(3f, "64_rock_hos");
@@ -238,7 +238,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job16_TheHudCountsDownToTheRecordWhoseFlagIsPlacedNear()
+	public void TheHudCountsDownToTheRecordWhoseFlagIsPlacedNear()
 	{
 		PlayerPrefs.SetFloat("distance", 12f);
 		Load(3);
@@ -253,7 +253,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job17_PauseStopsTimeUntilResumeRestartOrExit()
+	public void PauseStopsTimeUntilResumeRestartOrExit()
 	{
 		Load(3);
 		Player.Wait(0.5f);
@@ -276,7 +276,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job18_DifficultyGrowsWithTheDistanceUpToItsCap()
+	public void DifficultyGrowsWithTheDistanceUpToItsCap()
 	{
 		Load(3);
 		Player.Wait(2f);
@@ -287,7 +287,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job19_ASpawnerPlacesTheNextSegmentAndTheOldestGoes()
+	public void ASpawnerPlacesTheNextSegmentAndTheOldestGoes()
 	{
 		Load(3);
 		GameObject oldest = GameObject.Find("WorldStart0");
@@ -300,7 +300,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job20_ATutorialTriggerShowsItsTextSlowsTimeAndWaitsForItsAction()
+	public void ATutorialTriggerShowsItsTextSlowsTimeAndWaitsForItsAction()
 	{
 		Load(3);
 		Player.Wait(0.3f);
@@ -318,7 +318,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job21_AYakWalksToAndFroOnItsPlatformUntilFrozen()
+	public void AYakWalksToAndFroOnItsPlatformUntilFrozen()
 	{
 		Load(3);
 		Player.Put("World", "platform", 3f, 6f, 2f, 0.5f, false);
@@ -346,7 +346,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job22_TheBackgroundFollowsLayersMoveByTheirFactorAndAreRespawned()
+	public void TheBackgroundFollowsLayersMoveByTheirFactorAndAreRespawned()
 	{
 		Load(3);
 		Player.Wait(2f);
